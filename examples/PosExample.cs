@@ -9,10 +9,9 @@ class PosExample
 		IBarcodeReader reader = new BarcodeReader { Portname = args[0] };
 		Console.WriteLine(reader.Echo() + "\n" + reader.Echo2("Echo2"));
 		reader.init();
-		Console.WriteLine("init: Initialized " + reader.Initialized + ", Message " + reader.Message);
+		Console.WriteLine($"init: Initialized {reader.Initialized}, Message {reader.Message}");
 		reader.SyncClock();
-		Console.WriteLine("SyncClock: Message " + reader.Message);
-		Console.WriteLine("GetData:\n" + reader.GetData());
+		Console.WriteLine("SyncClock: Message " + reader.Message + "\nGetData:\n" + reader.GetData());
 		reader.ReportItemsWithNoQty = true;
 		Console.WriteLine("ReportItemsWithNoQty:\n" + reader.GetData());
 		reader.ClearBarcodes();

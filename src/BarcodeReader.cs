@@ -7,8 +7,7 @@ using WindowsKeychainBarcodeScanner.Properties;
 namespace WindowsKeychainBarcodeScanner
 {
 	/// <summary>
-	/// The COM object that Advantage POS calls to read the scanner on Portname. Message is "" after a
-	/// call that worked, else the error's text.
+	/// The COM object that Advantage POS calls. Message is "" after a call that worked, else the error.
 	/// </summary>
 	[ComVisible(true)]
 	[Guid("5A87F8E1-B0ED-48B7-AB9F-58D6D6595584")]
@@ -34,12 +33,10 @@ namespace WindowsKeychainBarcodeScanner
 		/// </summary>
 		public string GetData()
 		{
-			List<string> barcodes = null;
-			if (!Run(scanner => barcodes = scanner.UploadBarcodes()))
-				return "";
-			if (ReportItemsWithNoQty)
-				return string.Join("\r\n", barcodes);
-			return string.Join("\r\n", barcodes.GroupBy(barcode => barcode).Select(codes => codes.Key + "," + codes.Count()));
+			var barcodes = new List<string>();
+			Run(scanner => barcodes = scanner.UploadBarcodes());
+			return string.Join("\r\n", ReportItemsWithNoQty ? barcodes
+				: barcodes.GroupBy(barcode => barcode).Select(codes => codes.Key + "," + codes.Count()));
 		}
 
 		public void SyncClock() => Run(scanner => scanner.SetTime(DateTime.Now));
@@ -60,7 +57,7 @@ namespace WindowsKeychainBarcodeScanner
 		}
 
 		/// <summary>
-		/// Safe for scripting: for untrusted callers and untrusted data.
+		/// Safe for untrusted callers and data.
 		/// </summary>
 		public int GetInterfaceSafetyOptions(ref Guid riid, out int pdwSupportedOptions, out int pdwEnabledOptions)
 		{

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using WindowsKeychainBarcodeScanner.Properties;
@@ -13,11 +14,10 @@ namespace WindowsKeychainBarcodeScanner
 		internal readonly Button HideButton = ImageButton(Resources.HideButton, 200);
 		internal readonly MenuItem ExitMenuItem = new MenuItem(Resources.CloseApplicationMenuText);
 		internal readonly NotifyIcon TrayIcon;
-		readonly string portName;
+		internal readonly BackgroundWorker UploadWorker = new BackgroundWorker();
 
 		public MainForm(string portName)
 		{
-			this.portName = portName;
 			Text = Resources.ApplicationName;
 			Icon = Resources.corporate;
 			FormBorderStyle = FormBorderStyle.None;
@@ -27,13 +27,51 @@ namespace WindowsKeychainBarcodeScanner
 			Controls.Add(UploadButton);
 			Controls.Add(HideButton);
 			TrayIcon = new NotifyIcon { Icon = Icon, Text = Text, Visible = true, ContextMenu = new ContextMenu(new[] { ExitMenuItem }) };
+			UploadButton.MouseEnter += (sender, e) => { if (!UploadWorker.IsBusy) UploadButton.Image = Resources.UploadButtonHover; };
+			UploadButton.MouseLeave += (sender, e) => { if (!UploadWorker.IsBusy) UploadButton.Image = Resources.UploadButton; };
+			UploadButton.Click += (sender, e) =>
+			{
+				if (UploadWorker.IsBusy)
+					return;
+				UploadButton.Image = Resources.UploadButtonLoading;
+				UploadWorker.RunWorkerAsync();
+			};
+			UploadWorker.DoWork += (sender, e) =>
+			{
+				var reader = new BarcodeReader { Portname = portName };
+				reader.init();
+				string barcodes = reader.Initialized ? reader.GetData() : null;
+				e.Result = reader.Message == "" ? barcodes : null;
+			};
+			UploadWorker.RunWorkerCompleted += (sender, e) =>
+			{
+				UploadButton.Image = Resources.UploadButton;
+				var barcodes = (string)e.Result;
+				if (!string.IsNullOrEmpty(barcodes))
+					Clipboard.SetText(barcodes);
+				MessageBox.Show(barcodes == null ? Resources.BarcodeReadingErrorMessage : barcodes == "" ?
+					Resources.NoBarcodesFoundMessage : Resources.UploadSuccessMessage, Resources.ApplicationName);
+			};
+			HideButton.MouseEnter += (sender, e) => HideButton.Image = Resources.HideButtonHover;
+			HideButton.MouseLeave += (sender, e) => HideButton.Image = Resources.HideButton;
+			HideButton.Click += (sender, e) => Hide();
+			TrayIcon.Click += (sender, e) => Show();
+			ExitMenuItem.Click += (sender, e) =>
+			{
+				if (UploadWorker.IsBusy)
+					MessageBox.Show(Resources.ApplicationStillExecuting, Resources.ApplicationName);
+				else if (MessageBox.Show(Resources.CloseApplicationMessageText, Resources.CloseApplicationMessageTitle,
+					MessageBoxButtons.YesNo) == DialogResult.Yes)
+				{
+					TrayIcon.Visible = false;
+					Application.Exit();
+				}
+			};
 		}
 
-		static Button ImageButton(Image image, int left)
+		static Button ImageButton(Image image, int left) => new Button
 		{
-			var button = new Button { Image = image, Bounds = new Rectangle(left, 140, 170, 44), FlatStyle = FlatStyle.Flat };
-			button.FlatAppearance.BorderSize = 0;
-			return button;
-		}
+			Image = image, Bounds = new Rectangle(left, 140, 170, 44), FlatStyle = FlatStyle.Flat, FlatAppearance = { BorderSize = 0 }
+		};
 	}
 }

@@ -23,15 +23,15 @@ namespace WindowsKeychainBarcodeScanner
 		}
 
 		/// <summary>
-		/// Reply data: protocol version, system status, serial number, software version.
+		/// Reply data: protocol version, status, serial number, software version.
 		/// </summary>
 		public void Interrogate() => Command(0x01, () => Read(19));
 
 		public void ClearBarcodes() => Command(0x02, () => Read(1));
 
 		/// <summary>
-		/// Reply data: the serial number, then per barcode its length n, symbology, n - 5 bytes of text
-		/// and a time stamp, up to a 0x00 where n would stand.
+		/// Reply data: serial number, then per barcode n, symbology, n - 5 bytes of text and a time stamp,
+		/// up to a 0x00 where n would stand.
 		/// </summary>
 		public List<string> UploadBarcodes()
 		{

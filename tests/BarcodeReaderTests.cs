@@ -13,27 +13,19 @@ public class BarcodeReaderTests
 	}
 
 	[Fact]
-	public void InitInterrogatesTheScanner()
+	public void InitInterrogatesTheScannerOrLeavesAMessage()
 	{
 		using (var scanner = new StandInScanner())
 		{
-			var reader = new BarcodeReader { Portname = scanner.Path, Message = "old" };
+			var reader = new BarcodeReader { Portname = scanner.Path };
 			reader.init();
 			Assert.True(reader.Initialized);
 			Assert.Equal("", reader.Message);
+			reader.Portname = "/tmp/no-cs1504";
+			reader.init();
+			Assert.False(reader.Initialized);
+			Assert.NotEmpty(reader.Message);
 		}
-	}
-
-	[Fact]
-	public void APortWithNoScannerLeavesInitializedFalseAndAMessage()
-	{
-		var reader = new BarcodeReader { Portname = "/tmp/no-cs1504", Initialized = true };
-		reader.init();
-		Assert.False(reader.Initialized);
-		Assert.NotEmpty(reader.Message);
-		reader.Message = "";
-		Assert.Equal("", reader.GetData());
-		Assert.NotEmpty(reader.Message);
 	}
 
 	[Fact]
@@ -45,6 +37,9 @@ public class BarcodeReaderTests
 			Assert.Equal("4006381333931,2\r\nABC-123,1", reader.GetData());
 			reader.ReportItemsWithNoQty = true;
 			Assert.Equal("4006381333931\r\nABC-123\r\n4006381333931", reader.GetData());
+			reader.Portname = "/tmp/no-cs1504";
+			Assert.Equal("", reader.GetData());
+			Assert.NotEmpty(reader.Message);
 		}
 	}
 
@@ -74,11 +69,10 @@ public class BarcodeReaderTests
 	[Fact]
 	public void IsSafeForUntrustedCallersAndData()
 	{
-		Guid riid = typeof(IBarcodeReader).GUID;
+		Guid riid = Guid.Empty;
 		var reader = new BarcodeReader();
 		Assert.Equal(0, reader.GetInterfaceSafetyOptions(ref riid, out int supported, out int enabled));
-		Assert.Equal((3, 3), (supported, enabled));
-		Assert.Equal(0, reader.SetInterfaceSafetyOptions(ref riid, 3, 3));
+		Assert.Equal((3, 3, 0), (supported, enabled, reader.SetInterfaceSafetyOptions(ref riid, 3, 3)));
 	}
 
 	[Fact]

@@ -13,7 +13,7 @@ class StandInScanner : IDisposable
 	public StandInScanner(params string[] barcodes)
 	{
 		process = Process.Start(new ProcessStartInfo("python3", $"-u ../../../../stubs/cs1504.py {Path} {string.Join(" ", barcodes)}")
-			{ UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory });
+			{ UseShellExecute = false, RedirectStandardOutput = true });
 		Assert.Equal("ready", ReadLine());
 	}
 
