@@ -54,7 +54,7 @@ namespace WindowsKeychainBarcodeScanner
 
             // Calculate the CRC
             for (int i = 0; i < numBytesToCheck; i++)
-                crc = (int)(CrcTable[(bytesToCheck[i] ^ crc) & 0xff] ^ (crc >> 8));
+                crc = CrcTable[(bytesToCheck[i] ^ crc) & 0xff] ^ (crc >> 8);
 
             crc = ~crc; // CRC bits must be inverted
 
