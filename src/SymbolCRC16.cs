@@ -19,7 +19,7 @@ namespace WindowsKeychainBarcodeScanner
             // Divisor for CRC-16, which is x^16+x^15+x^2+1
             // (0x8005 in Hexadecimal, 0xA001 bit-reversed).
             // This uses the bitwise reverse technique.
-            int divisor = 40961;
+            int divisor = 0xA001;
 
             // Calculate CRC of all 8-bit messages (256 of them).
             for (int i = 0; i < 256; ++i)
